@@ -1,0 +1,15 @@
+using DocxToXml.Core.Docx.TransformationRules.Abstractions.Footnote;
+
+namespace DocxToXml.Core.Docx.Elements
+{
+    internal sealed class FootnoteReferenceElement : NonTerminalElement
+    {
+        /// <summary>
+        /// The element name comes from the rule. A null rule throws on the base call.
+        /// </summary>
+        public FootnoteReferenceElement(IFootnoteReferenceRule rule)
+            : base(rule.Prefix, rule.LocalName, rule.Namespace)
+        {
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using System.Diagnostics.CodeAnalysis;
+using DocxToXml.Core.Docx.Constants;
+using DocxToXml.Core.Docx.Xml;
+using Serilog;
+
+namespace DocxToXml.Core.Docx.Elements {
+    [SuppressMessage("ReSharper", "InconsistentNaming")]
+    internal sealed class TextElement : TerminalElement {
+        /// <summary>
+        /// Text and the space-keeping flag pass to the base unchanged; nothing else is stored here.
+        /// </summary>
+        public TextElement(string text, bool preserveSpace) : base(text, preserveSpace) { }
+    }
+}

@@ -1,0 +1,31 @@
+using System.CodeDom.Compiler;
+using System.Xml.Serialization;
+
+namespace DocxToXml.Core.Docx
+{
+    [XmlRoot(Namespace = "http://schema.wdoc2xml.example/2010/WDoc2Xml.xsd", IsNullable = false)]
+    [XmlType(AnonymousType = true, Namespace = "http://schema.wdoc2xml.example/2010/WDoc2Xml.xsd")]
+    [GeneratedCode("Xsd2Code", "3.0.0.19191")]
+    public class tagy
+    {
+        private System.Collections.Generic.List<tag> tagField;
+
+        public tagy()
+        {
+            this.tagField = new System.Collections.Generic.List<tag>();
+        }
+
+        [XmlElement("tag")]
+        public System.Collections.Generic.List<tag> tag
+        {
+            get
+            {
+                return this.tagField;
+            }
+            set
+            {
+                this.tagField = value;
+            }
+        }
+    }
+}

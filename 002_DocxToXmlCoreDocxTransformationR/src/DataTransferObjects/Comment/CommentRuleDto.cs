@@ -1,0 +1,51 @@
+using System;
+using System.Xml.Serialization;
+using DocxToXml.Core.Docx.TransformationRules.Abstractions.Comment;
+using DocxToXml.Core.Docx.TransformationRules.Xml.RulesImplementation.Comment;
+
+namespace DocxToXml.Core.Docx.TransformationRules.Xml.DataTransferObjects.Comment
+{
+    /// <summary>
+    /// Serializable form of the rule for the comment itself; the parameterless constructor is for
+    /// XmlSerializer.
+    /// </summary>
+    public class CommentRuleDto
+    {
+        [XmlAttribute("prefix")]
+        public string Prefix { get; set; }
+
+        [XmlAttribute("localName")]
+        public string LocalName { get; set; }
+
+        [XmlAttribute("namespace")]
+        public string Namespace { get; set; }
+
+        public CommentRuleDto()
+        {
+
+        }
+
+        /// <summary>
+        /// Throws on a null rule, so the caller sees which argument was missing.
+        /// </summary>
+        public CommentRuleDto(ICommentRule rule)
+        {
+            if (rule == null)
+            {
+                throw new ArgumentNullException(nameof(rule));
+            }
+
+            Prefix = rule.Prefix;
+            LocalName = rule.LocalName;
+            Namespace = rule.Namespace;
+        }
+
+        /// <summary>
+        /// Turns the stored comment settings into a CommentRule.
+        /// </summary>
+        public ICommentRule ToCommentRule()
+        {
+            return new CommentRule(Prefix, LocalName, Namespace);
+        }
+    }
+}

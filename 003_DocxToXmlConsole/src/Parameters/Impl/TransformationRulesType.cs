@@ -1,0 +1,12 @@
+namespace DocxToXml.Console.Parameters.Impl
+{
+    /// <summary>
+    /// NonSpecified counts as valid.
+    /// </summary>
+    public enum TransformationRulesType
+    {
+        File,
+        InvalidPath,
+        NonSpecified
+    }
+}
