@@ -232,7 +232,7 @@ namespace DocxToXml.Core.Docx
 
                 isTransformationSuccessful = true;
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 errorMessage = ex.Message;
             }

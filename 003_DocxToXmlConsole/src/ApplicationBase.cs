@@ -98,7 +98,7 @@ namespace DocxToXml.Console
                 repository = new XmlTransformationRulesRepository(new EmbeddedXmlResourceContext());
             }
 
-            if (applicationParameters.TransformationsParameter.Type == TransformationRulesType.XmlFile)
+            if (applicationParameters.TransformationsParameter.Type == TransformationRulesType.File)
             {
                 repository = new XmlTransformationRulesRepository
                 (
@@ -127,7 +127,7 @@ namespace DocxToXml.Console
                 transformations.Add(docxTransformation);
             }
 
-            if (applicationParameters.XsltParameter.Type == XsltType.XsltFile)
+            if (applicationParameters.XsltParameter.Type == XsltType.File)
             {
                 // DTDs are parsed but with no resolver, so external entities in the stylesheet are
                 // not fetched.
@@ -257,7 +257,7 @@ namespace DocxToXml.Console
         public async Task RunDocxToXmlAsync(FileInfo fileInfo)
         {
             IDocxToXmlSettings settings = new DocxToXmlSettings() { Parallel = !applicationParameters.NoParallel };
-            IDocxToXml docxToXml = new DocxToXml.Core.DocxToXml(settings);
+            IDocxToXml docxToXml = new DocxToXml.Core.DocxToXmlConverter(settings);
 
             // Reading the file starts before the transformations are built so the two overlap.
             Task<IDataUnit> dataUnitTask = LoadFileToConvertAsync(fileInfo);

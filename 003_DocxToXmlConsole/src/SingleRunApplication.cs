@@ -28,7 +28,7 @@ namespace DocxToXml.Console
                 Parallel = !applicationParameters.NoParallel
             };
 
-            IDocxToXml docxToXml = new DocxToXml.Core.DocxToXml(docxToXmlSettings);
+            IDocxToXml docxToXml = new DocxToXml.Core.DocxToXmlConverter(docxToXmlSettings);
             IList<FileInfo> filesToTransform = LoadFilesToTransform(applicationParameters);
 
             // The file loading starts here and is awaited only after the transformation check, so

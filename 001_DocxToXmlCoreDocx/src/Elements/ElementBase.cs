@@ -10,7 +10,6 @@ namespace DocxToXml.Core.Docx.Elements
     /// </summary>
     public abstract class ElementBase : IElement
     {
-        [Pure]
         public abstract bool Empty { get; }
         public NonTerminalElement Parent { get; set; }
         public IElement PreviousSibling { get; set; }

@@ -1,6 +1,4 @@
 using System.Diagnostics.CodeAnalysis;
-using DocxToXml.Core.Docx.Constants;
-using DocxToXml.Core.Docx.Xml;
 using Serilog;
 
 namespace DocxToXml.Core.Docx.Elements {

@@ -1,9 +1,6 @@
 using System.Diagnostics.CodeAnalysis;
 using DocxToXml.Core.Abstractions;
-using DocxToXml.Core.Docx.Constants;
 using DocxToXml.Core.Docx.Entities;
-using DocxToXml.Core.Docx.FormattingRules;
-using DocxToXml.Core.Docx.Xml;
 using Serilog;
 
 namespace DocxToXml.Core.Docx.Elements {

@@ -25,7 +25,7 @@ namespace DocxToXml.Core.Docx.Entities
         /// Always includes the colon: prefix "w" with local name "id" gives "w:id", and an empty
         /// prefix gives ":id".
         /// </summary>
-        [Pure, NotNull]
+        [NotNull]
         public string FullName => Prefix + ":" + LocalName;
 
         public XmlAttribute([NotNull] string prefix, [NotNull] string localName, [NotNull] string ns, [NotNull] string value)

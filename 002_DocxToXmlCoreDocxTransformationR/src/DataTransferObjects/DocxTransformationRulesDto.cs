@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
 using DocxToXml.Core.Docx.TransformationRules.Abstractions;
@@ -55,6 +56,25 @@ namespace DocxToXml.Core.Docx.TransformationRules.Xml.DataTransferObjects
 
         [XmlElement(ElementName = "images")]
         public ImageRulesDto ImageRules { get; set; }
+
+        /// <summary>
+        /// Turns the loaded file into rules. Paragraph and text-run rules are keyed by their style's
+        /// UI name, and an absent section is passed on as null, so DocxTransformationRules falls
+        /// back to its defaults.
+        /// </summary>
+        public IDocxTransformationRules ToDocxTransformationRules()
+        {
+            return new DocxTransformationRules(
+                LastUpdated,
+                RootRules?.ToRootRules(),
+                ParagraphRules?.Select(r => r.ToParagraphRule()).ToDictionary(r => r.StyleUiName),
+                TextRunRules?.Select(r => r.ToTextRunRule()).ToDictionary(r => r.StyleUiName),
+                Replacements?.Select(r => (IReplacement)r).ToArray(),
+                TableRules?.ToTableRules(),
+                FootnoteRules?.ToFootnoteRules(),
+                CommentRules?.ToCommentRules(),
+                ImageRules?.ToImageRules());
+        }
     }
 
     /// <summary>

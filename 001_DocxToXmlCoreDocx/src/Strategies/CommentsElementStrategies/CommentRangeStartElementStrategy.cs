@@ -1,5 +1,6 @@
 using System.Xml;
 using DocxToXml.Core.Docx.Elements;
+using DocxToXml.Core.Docx.Strategies.ElementStrategies;
 using DocxToXml.Core.Docx.TransformationRules.Abstractions;
 using DocxToXml.Core.Docx.TransformationRules.Abstractions.Comment;
 

@@ -164,7 +164,7 @@ namespace DocxToXml.Core.Docx.Strategies.StylesElementStrategies
                             }
                         }
                     }
-                    catch (Exception)
+                    catch (System.Exception)
                     {
                     }
                 }

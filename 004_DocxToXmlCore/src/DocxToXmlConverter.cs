@@ -14,9 +14,9 @@ namespace DocxToXml.Core
     /// Runs every unit through the same ordered chain of transformations, either one unit at a time
     /// or in parallel.
     /// </summary>
-    public class DocxToXml : IDocxToXml
+    public class DocxToXmlConverter : IDocxToXml
     {
-        public DocxToXml(IDocxToXmlSettings settings)
+        public DocxToXmlConverter(IDocxToXmlSettings settings)
         {
             Settings = settings ?? throw new ArgumentNullException(nameof(settings));
         }

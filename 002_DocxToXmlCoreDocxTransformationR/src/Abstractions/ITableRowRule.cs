@@ -1,0 +1,15 @@
+using DocxToXml.Core.Abstractions;
+
+namespace DocxToXml.Core.Docx.TransformationRules.Abstractions
+{
+    public interface ITableRowRule : IValidatableObject
+    {
+        string Prefix { get; }
+
+        string LocalName { get; }
+
+        string Namespace { get; }
+
+        bool NumberElements { get; }
+    }
+}

@@ -1,0 +1,28 @@
+using DocxToXml.Core.Abstractions;
+
+namespace DocxToXml.Core.Docx.TransformationRules.Abstractions
+{
+    /// <summary>
+    /// Rule for text runs of the style StyleUiName; a LocalName of "*" takes the style's name.
+    /// </summary>
+    public interface ITextRunRule : IValidatableObject
+    {
+        IAttribute[] Attributes { get; }
+
+        IReplacement[] Replacements { get; }
+
+        IMerge[] Merges { get; }
+
+        SkipRule Skip { get; }
+
+        bool WithoutTag { get; }
+
+        string LocalName { get; }
+
+        string StyleUiName { get; }
+
+        string Prefix { get; }
+
+        string Namespace { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace DocxToXml.Core.Abstractions
+{
+    public interface IDocxToXmlSettings
+    {
+        bool Parallel { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace DocxToXml.Core.Abstractions
+{
+    /// <summary>
+    /// One step of the chain.
+    /// </summary>
+    public interface ITransformation
+    {
+        ITransformationResult Transform(IDataUnit unit);
+    }
+}

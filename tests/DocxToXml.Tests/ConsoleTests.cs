@@ -1,0 +1,33 @@
+using System.Linq;
+using System.Threading.Tasks;
+using System.Xml.Linq;
+using Xunit;
+
+namespace DocxToXml.Tests
+{
+    public class ConsoleTests
+    {
+        [Fact]
+        public async Task DefaultRulesNameEachParagraphAndRunAfterItsStyle()
+        {
+            var document = await TestRun.ConvertReportAsync();
+            var root = document.Root;
+            var children = root.Elements().ToList();
+
+            Assert.Equal("document", root.Name.LocalName);
+            Assert.Equal("Nadpis_1", children[0].Name.LocalName);
+            Assert.Equal("Annual Report", children[0].Value);
+            Assert.Equal("Normální", children[1].Name.LocalName);
+            // The footnote follows the quote paragraph that refers to it, then comes the table.
+            Assert.Equal("Quote_Block", children[2].Name.LocalName);
+            Assert.Equal("1", (string)children[3].Attribute("id"));
+            Assert.Contains(" Footnote body text.", children[3].Value);
+            Assert.Equal(new[] { "A1", "B1", "A2", "" },
+                children[4].Elements().Elements().Select(cell => cell.Value));
+            Assert.Equal(new[] { "start", "end", "empty" },
+                children[5].Descendants().Attributes("type").Select(a => a.Value));
+            Assert.Equal("Jane Roe", (string)children[6].Attribute("author"));
+            Assert.Equal("media/image1.png", children[7].Descendants().Attributes("url").Single().Value);
+        }
+    }
+}
