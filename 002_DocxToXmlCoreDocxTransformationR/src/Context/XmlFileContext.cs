@@ -8,7 +8,7 @@ using DocxToXml.Core.Docx.TransformationRules.Xml.DataTransferObjects;
 namespace DocxToXml.Core.Docx.TransformationRules.Xml.Context
 {
     /// <summary>
-    /// Reads the rules from an XML rules file.
+    /// Reads the rules from an XML rules file and writes them to it.
     /// </summary>
     public class XmlFileContext : IRepositoryContext<IDocxTransformationRules>
     {
@@ -28,7 +28,13 @@ namespace DocxToXml.Core.Docx.TransformationRules.Xml.Context
             }
         }
 
-        public void Save(IDocxTransformationRules item) => throw new NotImplementedException();
+        public void Save(IDocxTransformationRules item)
+        {
+            using (var stream = file.Create())
+            {
+                new XmlSerializer(typeof(DocxTransformationRulesDto)).Serialize(stream, new DocxTransformationRulesDto(item));
+            }
+        }
 
         public Task<IDocxTransformationRules> GetAsync() => Task.Run(Get);
 

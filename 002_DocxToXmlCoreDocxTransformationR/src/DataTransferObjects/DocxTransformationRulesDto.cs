@@ -57,6 +57,33 @@ namespace DocxToXml.Core.Docx.TransformationRules.Xml.DataTransferObjects
         [XmlElement(ElementName = "images")]
         public ImageRulesDto ImageRules { get; set; }
 
+        public DocxTransformationRulesDto()
+        {
+
+        }
+
+        /// <summary>
+        /// Builds the serializable form of the rules; the paragraph and text-run dictionaries
+        /// become the lists of their rules.
+        /// </summary>
+        public DocxTransformationRulesDto(IDocxTransformationRules rules)
+        {
+            if (rules == null)
+            {
+                throw new ArgumentNullException(nameof(rules));
+            }
+
+            LastUpdated = rules.LastUpdated;
+            RootRules = new RootRulesDto(rules.RootRules);
+            ParagraphRules = rules.ParagraphRules.Values.Select(r => new ParagraphRuleDto(r)).ToList();
+            TextRunRules = rules.TextRunRules.Values.Select(r => new TextRunRuleDto(r)).ToList();
+            Replacements = rules.Replacements.Select(r => new Replacement(r.What, r.With)).ToList();
+            TableRules = new TableRulesDto(rules.TableRules);
+            CommentRules = new CommentRulesDto(rules.CommentRules);
+            FootnoteRules = new FootnoteRulesDto(rules.FootnoteRules);
+            ImageRules = new ImageRulesDto(rules.ImageRules);
+        }
+
         /// <summary>
         /// Turns the loaded file into rules. Paragraph and text-run rules are keyed by their style's
         /// UI name, and an absent section is passed on as null, so DocxTransformationRules falls
@@ -234,14 +261,15 @@ namespace DocxToXml.Core.Docx.TransformationRules.Xml.DataTransferObjects
                 Merges[i] = new Merge(merge.MergeElement, merge.Name);
             }
 
-            // Skip, tagging, name and namespace go into the nested element child rather than onto
-            // the rule itself.
+            // Skip, tagging, name, prefix and namespace go into the nested element child rather than
+            // onto the rule itself.
             Element = new ElementDto
             {
                 LocalName = paragraphRule.LocalName,
                 WithoutTag = paragraphRule.WithoutTag,
                 Skip = paragraphRule.Skip,
-                Namespace = paragraphRule.Namespace
+                Namespace = paragraphRule.Namespace,
+                Prefix = paragraphRule.Prefix
             };
             // The style is stored by UI name, the same key ToParagraphRule hands back to
             // ParagraphRule.
@@ -345,7 +373,8 @@ namespace DocxToXml.Core.Docx.TransformationRules.Xml.DataTransferObjects
                 Skip = textRunRule.Skip,
                 WithoutTag = textRunRule.WithoutTag,
                 LocalName = textRunRule.LocalName,
-                Namespace = textRunRule.Namespace
+                Namespace = textRunRule.Namespace,
+                Prefix = textRunRule.Prefix
             };
             
             Style = textRunRule.StyleUiName;
