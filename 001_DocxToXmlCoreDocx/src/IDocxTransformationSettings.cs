@@ -15,6 +15,11 @@ namespace DocxToXml.Core.Docx
         bool PreserveSpace { get; }
 
         /// <summary>
+        /// Gives each paragraph and text-run element the name and type of its style as attributes.
+        /// </summary>
+        bool StyleNamesAsAttributes { get; }
+
+        /// <summary>
         /// Holds the replacements that text elements apply during pre-write.
         /// </summary>
         IDocxTransformationRules TransformationRules { get; }

@@ -75,8 +75,14 @@ namespace DocxToXml.Console
             if (result.Success)
             {
                 // The output name is the input name with its extension changed to .xml; e.g.
-                // report.docx becomes report.xml, and an existing file is overwritten.
+                // report.docx becomes report.xml. An existing file is overwritten, unless -n
+                // (NoClobber) asks to leave it as it is.
                 var outputPath = Path.ChangeExtension(Path.Combine(applicationParameters.OutputParameter.Output.FullName, result.Result.Id), "xml");
+                if (applicationParameters.NoClobber && File.Exists(outputPath))
+                {
+                    Log.ForContext<ApplicationBase>().Warning($"Output '{outputPath}' already exists and is left as it is (-n). Input: {result.Result.Id}");
+                    return;
+                }
                 Log.ForContext<ApplicationBase>().Information($"Transformation success! Duration: {result.Duration}. Input: {result.Result.Id}. Output: {outputPath}");
                 using (var outputFile = new FileStream(outputPath, FileMode.Create))
                     await result.Result.Data.CopyToAsync(outputFile);

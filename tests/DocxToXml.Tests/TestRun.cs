@@ -37,13 +37,13 @@ namespace DocxToXml.Tests
         /// </summary>
         public static async Task<XDocument> ConvertReportAsync(string t = "", string xslt = "", bool noPreserve = false,
             bool skipFootnotes = false, bool skipComments = false, bool skipImages = false, bool att = false,
-            bool noIndent = false)
+            bool noIndent = false, LoadOptions options = LoadOptions.None)
         {
             var output = NewFolder();
             await RunAsync(Parameters(Sample("report.docx"), output, t, xslt, noPreserve: noPreserve,
                 skipFootnotes: skipFootnotes, skipComments: skipComments, skipImages: skipImages, att: att,
                 noIndent: noIndent));
-            return XDocument.Load(Path.Combine(output, "report.xml"));
+            return XDocument.Load(Path.Combine(output, "report.xml"), options);
         }
     }
 }

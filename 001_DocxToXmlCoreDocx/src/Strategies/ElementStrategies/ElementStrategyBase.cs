@@ -1,4 +1,5 @@
 using DocxToXml.Core.Docx.Elements;
+using DocxToXml.Core.Docx.Entities;
 using DocxToXml.Core.Docx.TransformationRules.Abstractions;
 using DocxToXml.Core.Docx.TransformationRules.Xml.RulesImplementation;
 
@@ -61,6 +62,20 @@ namespace DocxToXml.Core.Docx.Strategies.ElementStrategies
                 pr.TryGetValue(Asterisk, out paragraphRule);
             }
             return paragraphRule ?? ParagraphRule.Defaults;
+        }
+
+        /// <summary>
+        /// When the settings ask for style names as attributes, adds the style's UI name and type.
+        /// </summary>
+        protected static void AddStyleAttributes(IDocxTransformationSettings settings, NonTerminalElement element, IStyle style)
+        {
+            if (!settings.StyleNamesAsAttributes)
+            {
+                return;
+            }
+
+            element.AddAttribute("styleName", style.UiName);
+            element.AddAttribute("styleType", style.Type.ToString());
         }
 
         /// <summary>

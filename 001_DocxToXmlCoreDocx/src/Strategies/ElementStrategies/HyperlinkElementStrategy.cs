@@ -58,8 +58,8 @@ namespace DocxToXml.Core.Docx.Strategies.ElementStrategies
 
         private IDocxTransformationState ProcessEndElementNode(IDocxTransformationSettings settings, IDocxTransformationState state)
         {
-            // The runs are read from the parent of the current element.
-            var children = state.CurrentElement.Parent.GetChildren<TextRunElement>();
+            // The runs are read from the current element, the hyperlink itself.
+            var children = state.CurrentElement.GetChildren<TextRunElement>();
             var trueChildren = children as TextRunElement[] ?? children.ToArray();
             // With no runs there is nothing to tag, but the state must still be reset and the
             // element closed.

@@ -122,6 +122,7 @@ namespace DocxToXml.Core.Docx.Strategies.ElementStrategies
                     {
                         paragraphElement.AddAttribute(attr.LocalName, attr.Value);
                     }
+                    AddStyleAttributes(settings, paragraphElement, paragraphElement.Style);
 
                     foreach (var child in paragraphElement.GetChildren<TextElement>())
                     {

@@ -110,6 +110,7 @@ namespace DocxToXml.Core.Docx.Strategies.ElementStrategies
                             currentElement.AddAttribute(attrib.LocalName, attribValue.Trim());
                         }
                     }
+                    AddStyleAttributes(settings, currentElement, currentElement.Style);
 
                     break;
                 default:
