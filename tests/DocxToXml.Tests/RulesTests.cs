@@ -153,6 +153,18 @@ namespace DocxToXml.Tests
         }
 
         [Fact]
+        public void TextRunRuleReplacementsChangeTheRunsText()
+        {
+            var rule = new TextRunRule(null, new IReplacement[] { new Replacement("emph", "EMPH") }, null, SkipRule.NotSkipped,
+                false, "em", "Emph", null, null);
+
+            var document = Convert(new DocxTransformationRules(default, null, null,
+                new Dictionary<string, ITextRunRule> { ["Emph"] = rule }, null, null, null, null, null));
+
+            Assert.Equal("EMPHasis", document.Descendants("em").Single().Value);
+        }
+
+        [Fact]
         public void RuleValidationReportsInvalidMembers()
         {
             Assert.Contains(ParagraphRule("*", "1 bad").Validate(), r => r.MemberNames.Contains("LocalName"));

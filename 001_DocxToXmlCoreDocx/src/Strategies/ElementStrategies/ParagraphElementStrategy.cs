@@ -126,7 +126,7 @@ namespace DocxToXml.Core.Docx.Strategies.ElementStrategies
 
                     foreach (var child in paragraphElement.GetChildren<TextElement>())
                     {
-                        child.Text.ApplyReplacements(paragraphRule.Replacements);
+                        child.Text = child.Text.ApplyReplacements(paragraphRule.Replacements);
                     }
 
                     // The paragraph is closed before notes and comments are processed, so those

@@ -87,7 +87,7 @@ namespace DocxToXml.Core.Docx.Strategies.ElementStrategies
                     {
                         foreach (var text in currentElement.GetChildren<TextElement>())
                         {
-                            text.Text.ApplyReplacements(textRunRule.Replacements);
+                            text.Text = text.Text.ApplyReplacements(textRunRule.Replacements);
                         }
                     }
                     foreach (var attrib in textRunRule.Attributes)
