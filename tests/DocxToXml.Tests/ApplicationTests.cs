@@ -56,15 +56,17 @@ namespace DocxToXml.Tests
             Assert.Equal("Character", (string)heading.Elements().Single().Attribute("styleType"));
         }
 
-        [Fact]
-        public async Task HyperlinkTargetGoesOnTheRunsInsideTheLink()
+        [Theory]
+        [InlineData("rules.xml", "para", "span")]
+        [InlineData("", "Normální", "Standardní_písmo_odstavce")]
+        public async Task HyperlinkTargetGoesOnTheRunsInsideTheLink(string rules, string paragraphName, string runName)
         {
-            var paragraph = (await TestRun.ConvertReportAsync(t: TestRun.Sample("rules.xml"))).Root.Elements("para")
-                .Single(p => p.Value.StartsWith("See "));
+            var paragraph = (await TestRun.ConvertReportAsync(t: rules == "" ? "" : TestRun.Sample(rules))).Root
+                .Elements(paragraphName).Single(p => p.Value.StartsWith("See "));
 
             Assert.Equal(new[] { null, "https://example.org/page", null },
-                paragraph.Elements("span").Select(span => (string)span.Attribute("target")));
-            Assert.Equal("the site", paragraph.Elements("span").ElementAt(1).Value);
+                paragraph.Elements(runName).Select(run => (string)run.Attribute("target")));
+            Assert.Equal("the site", paragraph.Elements(runName).ElementAt(1).Value);
         }
 
         [Theory]

@@ -248,7 +248,7 @@ namespace DocxToXml.Core.Docx.Elements
         /// Spaces and parentheses become underscores first; XmlConvert.EncodeLocalName escapes any
         /// other invalid characters.
         /// </summary>
-        private string EncodeTagName(string s)
+        internal static string EncodeTagName(string s)
             => XmlConvert.EncodeLocalName(s.Replace(" ", "_").Replace("(", "_").Replace(")", "_")) ?? DefaultLocalName;
 
         /// <summary>

@@ -72,8 +72,8 @@ namespace DocxToXml.Core.Docx.Strategies.ElementStrategies
             var lastPhrase = trueChildren.Last();
             var trr = FindTextRunRule(settings.TransformationRules, lastPhrase.Style.UiName);
             // A rule whose local name is "*" keeps the style's display name as the element name,
-            // so the comparison must use that name.
-            var expectedName = trr.LocalName == Asterisk ? lastPhrase.Style.UiName : trr.LocalName;
+            // so the comparison must use that name, encoded as UpdateName encodes it.
+            var expectedName = trr.LocalName == Asterisk ? NonTerminalElement.EncodeTagName(lastPhrase.Style.UiName) : trr.LocalName;
             // Walks back from the last run while runs have the same output name and no target yet,
             // so that only the hyperlink's own trailing runs are tagged.
             for (; lastPhrase != null && lastPhrase.LocalName == expectedName && lastPhrase.Attributes.All(a => a.LocalName != "target"); lastPhrase = lastPhrase.PreviousSibling as TextRunElement)
