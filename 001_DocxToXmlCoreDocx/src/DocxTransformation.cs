@@ -8,6 +8,7 @@ using System.Text;
 using System.Xml;
 using DocxToXml.Core.Abstractions;
 using DocxToXml.Core.Docx.Entities;
+using DocxToXml.Core.Docx.Entities.NullObjects;
 using DocxToXml.Core.Docx.PartExtractors;
 using DocxToXml.Core.Docx.RelationshipReaders;
 using DocxToXml.Core.Docx.Strategies.ElementStrategies;
@@ -217,8 +218,8 @@ namespace DocxToXml.Core.Docx
                 IDocxTransformationState state = new DocxTransformationState(packageParts[WordprocessingMLParts.MainDocument].Id, _settings.TransformationRules.RootRules)
                 {
                     Styles = styles,
-                    DefaultCharacterStyle = styles.Where(s => s.Value.IsDefault && s.Value.Type == StyleType.Character).DefaultIfEmpty(styles.First()).First().Value,
-                    DefaultParagraphStyle = styles.Where(s => s.Value.IsDefault && s.Value.Type == StyleType.Paragraph).DefaultIfEmpty(styles.First()).First().Value,
+                    DefaultCharacterStyle = styles.Where(s => s.Value.IsDefault && s.Value.Type == StyleType.Character).DefaultIfEmpty(styles.FirstOrDefault()).First().Value ?? new NullStyle(),
+                    DefaultParagraphStyle = styles.Where(s => s.Value.IsDefault && s.Value.Type == StyleType.Paragraph).DefaultIfEmpty(styles.FirstOrDefault()).First().Value ?? new NullStyle(),
                     HyperlinkRelationships = hyperlinkRelationships,
                     ImageRelationships = imageRelationships,
                     Footnotes = footnotes,

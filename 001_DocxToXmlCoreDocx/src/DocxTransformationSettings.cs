@@ -52,13 +52,15 @@ namespace DocxToXml.Core.Docx
             TransformationRules = transformationRules;
 
             // This must run after every property is assigned, because it reads the skip flags and
-            // TransformationRules. A null transformationRules throws NullReferenceException here,
-            // before Validate can report it.
+            // TransformationRules. A null transformationRules is left for Validate to report.
             ApplySkipOptions();
         }
 
         private void ApplySkipOptions()
         {
+            if (TransformationRules == null)
+                return;
+
             bool modificationNeeded = false;
 
             ICommentRules comment = TransformationRules.CommentRules;

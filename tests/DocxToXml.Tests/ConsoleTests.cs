@@ -29,5 +29,16 @@ namespace DocxToXml.Tests
             Assert.Equal("Jane Roe", (string)children[6].Attribute("author"));
             Assert.Equal("media/image1.png", children[7].Descendants().Attributes("url").Single().Value);
         }
+
+        [Fact]
+        public async Task StyleIdsMissingFromTheStylesPartStillConvert()
+        {
+            var input = TestRun.ReportWith(("word/document.xml", "w:val=\"Heading1\"", "w:val=\"Missing\""),
+                ("word/styles.xml", "<w:basedOn w:val=\"Normal\"/>", "<w:basedOn w:val=\"Gone\"/>"));
+
+            var heading = (await TestRun.ConvertReportAsync(input: input)).Root.Elements().First();
+
+            Assert.Equal(("Missing", "Annual Report"), (heading.Name.LocalName, heading.Value));
+        }
     }
 }

@@ -165,6 +165,25 @@ namespace DocxToXml.Tests
         }
 
         [Fact]
+        public void MergeRulesJoinEveryMatchingSibling()
+        {
+            var document = Convert(new DocxTransformationRules(default, null,
+                new Dictionary<string, IParagraphRule>
+                {
+                    ["*"] = new ParagraphRule(null, null, new IMerge[] { new Merge(MergeElement.Previous, "para") },
+                        SkipRule.NotSkipped, false, "para", "*", null, null)
+                },
+                new Dictionary<string, ITextRunRule>
+                {
+                    ["*"] = new TextRunRule(null, null, new IMerge[] { new Merge(MergeElement.Previous, "*") },
+                        SkipRule.NotSkipped, false, "span", "*", null, null)
+                }, null, null, null, null, null));
+
+            Assert.Equal("Plain text and emphasis more.", document.Root.Element("para").Elements("span").ElementAt(1).Value);
+            Assert.Equal(3, document.Root.Elements("para").Count());
+        }
+
+        [Fact]
         public void RuleValidationReportsInvalidMembers()
         {
             Assert.Contains(ParagraphRule("*", "1 bad").Validate(), r => r.MemberNames.Contains("LocalName"));

@@ -239,8 +239,13 @@ namespace DocxToXml.Core.Docx.Elements
             var child = Children.First();
             while (child != null)
             {
+                // A child that removes itself, being empty or merged into its previous sibling, has
+                // its links cleared, so the walk goes on from what now follows that sibling.
+                var previousSibling = child.PreviousSibling;
                 child.PreWrite(settings, applyReplacements);
-                child = child.NextSibling;
+                child = child.NextSibling != null || Children.Contains(child)
+                    ? child.NextSibling
+                    : previousSibling == null ? Children.FirstOrDefault() : previousSibling.NextSibling;
             }
         }
 

@@ -50,11 +50,13 @@ namespace DocxToXml.Core.Docx.PartReaders
             }
 
             //Enrich BasedOn style elements
-            for (var i = 0; i < state.StylesCopy.Length; i++)
+            // StylesCopy gives a new array on every read, so it is taken once.
+            var styles = state.StylesCopy;
+            for (var i = 0; i < styles.Length; i++)
             {
-                var style = state.StylesCopy[i];
+                var style = styles[i];
 
-                // Each style is copied and the slot in StylesCopy is replaced, so the enrichment
+                // Each style is copied and the slot in styles is replaced, so the enrichment
                 // lands in the returned array.
                 var st = new Entities.Impl.Style()
                 {
@@ -76,19 +78,19 @@ namespace DocxToXml.Core.Docx.PartReaders
                 {
                     // Only the direct parent is linked; grandparents are not walked. If no style
                     // with BasedOnStyleId exists, BasedOnStyle is null.
-                    st.BasedOnStyle = state.StylesCopy.FirstOrDefault(f => f.Id == st.BasedOnStyleId);
+                    st.BasedOnStyle = styles.FirstOrDefault(f => f.Id == st.BasedOnStyleId);
                     // NoProof is inherited only when the style leaves it unset and the parent sets
                     // it true; an explicit false stays false.
-                    if (style.NoProof == null && st.BasedOnStyle.NoProof == true)
+                    if (style.NoProof == null && st.BasedOnStyle?.NoProof == true)
                         st.NoProof = true;
                     if (st.Language == null)
-                        st.Language = st.BasedOnStyle.Language;
+                        st.Language = st.BasedOnStyle?.Language;
                 }
-                state.StylesCopy[i] = st;
+                styles[i] = st;
                 
             }
 
-            return state.StylesCopy;
+            return styles;
         }
 
         private XmlReaderSettings CreateXmlReaderSettings()

@@ -42,8 +42,9 @@ namespace DocxToXml.Core.Docx.Strategies.CommentsElementStrategies
             // A missing date becomes DateTime.MinValue; a present date is parsed as UTC.
             var dt = date == null ? System.DateTime.MinValue : XmlConvert.ToDateTime(date, XmlDateTimeSerializationMode.Utc);
 
-            // Comments without a usable id are dropped, and SkipRead stays false because nothing
-            // was recorded.
+            // Comments without a usable id are dropped. SkipRead is set either way, because
+            // ReadInnerXml has already moved the reader.
+            state.SkipRead = true;
             if (!string.IsNullOrWhiteSpace(id))
             {
                 var comment = new Entities.Impl.Comment {
@@ -55,7 +56,6 @@ namespace DocxToXml.Core.Docx.Strategies.CommentsElementStrategies
                     InnerXml = innerxml
                 };
                state.AddComment(comment);
-               state.SkipRead = true;
 
             }
 

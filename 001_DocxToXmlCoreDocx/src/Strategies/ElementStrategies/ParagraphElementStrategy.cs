@@ -117,6 +117,7 @@ namespace DocxToXml.Core.Docx.Strategies.ElementStrategies
                     var localName = paragraphRule.LocalName == "*" ? paragraphElement.Style.UiName : paragraphRule.LocalName;
                     paragraphElement.UpdateName(paragraphRule.Prefix, localName, paragraphRule.Namespace);
                     paragraphElement.WithoutTag = paragraphRule.WithoutTag;
+                    paragraphElement.Merges = paragraphRule.Merges;
 
                     foreach (var attr in paragraphRule.Attributes)
                     {

@@ -45,6 +45,7 @@ namespace DocxToXml.Core.Docx.Strategies.ElementStrategies
                     Id = id,
                     IsUsed = true,
                     Name = id,
+                    UiName = id,
                     Type = StyleType.Paragraph
                 };
             }

@@ -79,9 +79,8 @@ namespace DocxToXml.Core.Docx.Strategies.StylesElementStrategies
                         formatting.Italic = JeAtributValTrue(true, node);
                         break;
                     case "w:lang":
-                        // Matched by the qualified name, so a prefixed attribute such as w:name
-                        // does not match "name" and gives null.
-                        formatting.Lang = GetAtributeValue(node, "name");
+                        // The language is the val attribute, e.g. w:val="cs-CZ".
+                        formatting.Lang = GetAtributeValue(node, "val");
                         break;
                     case "w:noProof":
                         // A bare noProof element gives false here, unlike bold and the other
@@ -146,8 +145,8 @@ namespace DocxToXml.Core.Docx.Strategies.StylesElementStrategies
                             LoadXmlString(xw, memoryStream, xd);
                             return xd;
                         }
-                        // Any exception while copying is swallowed, which leaves xd empty or
-                        // partly loaded.
+                        // An exception while copying passes to the caller, so no empty or partly
+                        // loaded document is read as the style's formatting.
                         while (reader.Read())
                         {
                             isEmptyElement = reader.IsEmptyElement;
@@ -166,6 +165,7 @@ namespace DocxToXml.Core.Docx.Strategies.StylesElementStrategies
                     }
                     catch (System.Exception)
                     {
+                        throw;
                     }
                 }
             }
@@ -300,7 +300,7 @@ namespace DocxToXml.Core.Docx.Strategies.StylesElementStrategies
             }
             for (int i = 0; i < node.Attributes.Count; i++)
             {
-                if (node.Attributes[i].Name == "val")
+                if (node.Attributes[i].LocalName == "val")
                 {
                     return IsAttributeValueTrue(node.Attributes[i].Value, nullJeFalse);
                 }
@@ -316,7 +316,7 @@ namespace DocxToXml.Core.Docx.Strategies.StylesElementStrategies
             }
             for (int i = 0; i < node.Attributes.Count; i++)
             {
-                if (node.Attributes[i].Name == name)
+                if (node.Attributes[i].LocalName == name)
                 {
                     return node.Attributes[i].Value;
                 }
