@@ -187,8 +187,20 @@ namespace DocxToXml.Tests
         public void RuleValidationReportsInvalidMembers()
         {
             Assert.Contains(ParagraphRule("*", "1 bad").Validate(), r => r.MemberNames.Contains("LocalName"));
+            Assert.Contains(ParagraphRule("*", "").Validate(), r => r.MemberNames.Contains("LocalName"));
+            Assert.Contains(new Attribute(null, "v").Validate(), r => r.MemberNames.Contains("LocalName"));
             Assert.Equal(new[] { "What", "With" }, new Replacement("", null).Validate().SelectMany(r => r.MemberNames));
             Assert.Empty(new Replacement("a", "").Validate());
+        }
+
+        [Theory]
+        [InlineData(null)]
+        [InlineData("http://example.org/book")]
+        public void RulesTakeNoNamespaceOrAUri(string ns)
+        {
+            Assert.Empty(new RootRules(null, "book", ns, null).Validate());
+            Assert.Empty(new ParagraphRule(null, null, null, SkipRule.NotSkipped, false, "para", "*", ns, null).Validate());
+            Assert.Empty(new TextRunRule(null, null, null, SkipRule.NotSkipped, false, "span", "*", ns, null).Validate());
         }
 
         [Fact]

@@ -186,9 +186,9 @@ namespace DocxToXml.Core.Docx.TransformationRules.Xml.DataTransferObjects
         /// </summary>
         public IRootRules ToRootRules()
         {
-            var attributes = new IAttribute[Attributes.Length];
+            var attributes = new IAttribute[Attributes?.Length ?? 0];
 
-            for (int i = 0; i < Attributes.Length; i++)
+            for (int i = 0; i < attributes.Length; i++)
             {
                 attributes[i] = Attributes[i];
             }

@@ -32,12 +32,12 @@ namespace DocxToXml.Core.Docx.TransformationRules.Xml.RulesImplementation
 
             try
             {
-                // VerifyName throws XmlException for a name that is not a valid XML name,
-                // including an empty one. The exception is turned into a validation result, so
-                // Validate reports problems instead of throwing.
+                // VerifyName throws XmlException for a name that is not a valid XML name, and an
+                // ArgumentException for a null or empty one. The exception is turned into a
+                // validation result, so Validate reports problems instead of throwing.
                 XmlConvert.VerifyName(this.LocalName);
             }
-            catch (XmlException)
+            catch (System.Exception e) when (e is XmlException || e is System.ArgumentException)
             {
                 results.Add(
                     ValidationResult.Factory.Create(

@@ -80,7 +80,7 @@ namespace DocxToXml.Core.Docx.TransformationRules.Xml.RulesImplementation
                 // check.
                 XmlConvert.VerifyName(this.LocalName);
             }
-            catch (XmlException)
+            catch (System.Exception e) when (e is XmlException || e is System.ArgumentException)
             {
                 results.Add(ValidationResult.Factory.Create(
                     "The member is not a valid name according " +
@@ -90,14 +90,14 @@ namespace DocxToXml.Core.Docx.TransformationRules.Xml.RulesImplementation
 
             try
             {
-                // VerifyNMTOKEN rejects an empty string. This means the default empty Namespace
-                // fails validation, and any rule built with a null ns reports an error here.
-                XmlConvert.VerifyNMTOKEN(this.Namespace);
+                // The namespace is a URI reference, so the default empty Namespace and a URI
+                // such as "http://example.org/para" pass.
+                _ = new System.Uri(this.Namespace, System.UriKind.RelativeOrAbsolute);
             }
-            catch (XmlException)
+            catch (System.UriFormatException)
             {
                 results.Add(ValidationResult.Factory.Create(
-                    "The member is not a valid NMTOKEN according " + 
+                    "The member is not a valid anyURI according " + 
                     "to the W3C XML Schema Part2: Datatypes recommendation.",
                     new[] { nameof(ParagraphRule.Namespace) }));
             }

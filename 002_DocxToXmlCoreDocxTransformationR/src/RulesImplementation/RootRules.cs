@@ -41,15 +41,15 @@ namespace DocxToXml.Core.Docx.TransformationRules.Xml.RulesImplementation
 
             try
             {
-                // An empty namespace fails VerifyNMTOKEN. Root rules built with a null ns
-                // therefore inherit the empty default and report a Namespace error. Prefix is
-                // never checked.
-                XmlConvert.VerifyNMTOKEN(this.Namespace);
+                // The namespace is a URI reference, so root rules built with a null ns inherit
+                // the empty default and pass, and so does a URI such as "http://example.org/book".
+                // Prefix is never checked.
+                _ = new System.Uri(this.Namespace, System.UriKind.RelativeOrAbsolute);
             }
-            catch (XmlException)
+            catch (System.UriFormatException)
             {
                 results.Add(ValidationResult.Factory.Create(
-                    "The member is not a valid NMTOKEN according " +
+                    "The member is not a valid anyURI according " +
                     "to the W3C XML Schema Part2: Datatypes recommendation.",
                     new[] { nameof(RootRules.Namespace) }));
             }
@@ -58,7 +58,7 @@ namespace DocxToXml.Core.Docx.TransformationRules.Xml.RulesImplementation
             {
                 XmlConvert.VerifyName(this.LocalName);
             }
-            catch (XmlException)
+            catch (System.Exception e) when (e is XmlException || e is System.ArgumentException)
             {
                 results.Add(ValidationResult.Factory.Create(
                     "The member is not a valid name according " +

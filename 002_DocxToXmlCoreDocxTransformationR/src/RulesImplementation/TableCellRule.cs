@@ -38,13 +38,12 @@ namespace DocxToXml.Core.Docx.TransformationRules.Xml.RulesImplementation
             var results = new List<IValidationResult>();
 
             // Only LocalName is validated for cells. Prefix, Namespace and EmptyCellText accept
-            // any value, so an empty namespace is not reported here, unlike in the root and
-            // paragraph rules.
+            // any value.
             try
             {
                 XmlConvert.VerifyName(this.LocalName);
             }
-            catch (XmlException)
+            catch (System.Exception e) when (e is XmlException || e is System.ArgumentException)
             {
                 results.Add(ValidationResult.Factory.Create(
                     "The member is not a valid name according " +

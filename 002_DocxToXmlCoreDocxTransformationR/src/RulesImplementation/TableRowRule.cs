@@ -39,7 +39,7 @@ namespace DocxToXml.Core.Docx.TransformationRules.Xml.RulesImplementation
             {
                 XmlConvert.VerifyName(this.LocalName);
             }
-            catch (XmlException)
+            catch (System.Exception e) when (e is XmlException || e is System.ArgumentException)
             {
                 results.Add(ValidationResult.Factory.Create(
                     "The member is not a valid name according " +

@@ -55,23 +55,22 @@ namespace DocxToXml.Core.Docx.TransformationRules.Xml.RulesImplementation {
                 validationResults.AddRange(merge.Validate());
             }
 
-            // VerifyName throws XmlException on an invalid name, so the exception is turned into a
-            // validation result that points at LocalName.
+            // VerifyName throws XmlException on an invalid name and ArgumentException on an empty
+            // one, so the exception is turned into a validation result that points at LocalName.
             try {
                 XmlConvert.VerifyName(LocalName);
             }
-            catch (XmlException) {
+            catch (System.Exception e) when (e is XmlException || e is ArgumentException) {
                 validationResults.Add(ValidationResult.Factory.Create("The member is not a valid name according to the W3C Extended Markup Language recommendation.", new[] {nameof(LocalName)}));
             }
 
-            // Namespace is checked as an NMTOKEN and not as a URI. VerifyNMTOKEN rejects an empty
-            // string, so the empty default namespace would fail this check if it were passed
-            // through the constructor.
+            // Namespace is checked as a URI reference, so the empty default namespace and a URI
+            // such as "http://example.org/run" pass.
             try {
-                XmlConvert.VerifyNMTOKEN(Namespace);
+                _ = new Uri(Namespace, UriKind.RelativeOrAbsolute);
             }
-            catch (XmlException) {
-                validationResults.Add(ValidationResult.Factory.Create("The member is not a valid NMTOKEN according to the W3C XML Schema Part2: Datatypes recommendation.", new[] { nameof(Namespace) }));
+            catch (UriFormatException) {
+                validationResults.Add(ValidationResult.Factory.Create("The member is not a valid anyURI according to the W3C XML Schema Part2: Datatypes recommendation.", new[] { nameof(Namespace) }));
             }
 
             return validationResults;
