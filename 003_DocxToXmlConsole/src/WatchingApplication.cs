@@ -45,7 +45,7 @@ namespace DocxToXml.Console
             // With no mask every file under the path passes the name check.
             if (!string.IsNullOrEmpty(applicationParameters.InputParameter.Mask))
             {
-                filePatternRegex = new Regex(WildCardToRegular(applicationParameters.InputParameter.Mask));
+                filePatternRegex = new Regex(WildCardToRegular(applicationParameters.InputParameter.Mask), RegexOptions.IgnoreCase);
             }
 
             Watcher.Changed += WatcherOnChanged;

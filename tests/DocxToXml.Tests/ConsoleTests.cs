@@ -1,6 +1,8 @@
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Xml.Linq;
+using DocxToXml.Console.Parameters.Impl;
 using Xunit;
 
 namespace DocxToXml.Tests
@@ -39,6 +41,15 @@ namespace DocxToXml.Tests
             var heading = (await TestRun.ConvertReportAsync(input: input)).Root.Elements().First();
 
             Assert.Equal(("Missing", "Annual Report"), (heading.Name.LocalName, heading.Value));
+        }
+
+        [Fact]
+        public void BareMaskInputMeansTheCurrentFolder()
+        {
+            var input = new InputParameter("*.docx");
+
+            Assert.Equal((InputType.DirectoryWithMask, "*.docx"), (input.Type, input.Mask));
+            Assert.Equal(Directory.GetCurrentDirectory(), input.Input.FullName);
         }
     }
 }

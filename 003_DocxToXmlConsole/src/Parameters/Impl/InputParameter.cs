@@ -25,8 +25,10 @@ namespace DocxToXml.Console.Parameters.Impl
             // support input syntax Input/*.docx
             if (HasWildcard(input))
             {
-                string[] path = input.Split(Path.DirectorySeparatorChar);
-                var maybeInputDirectory = new DirectoryInfo(string.Join(Path.DirectorySeparatorChar, path, 0, path.Length - 1));
+                string[] path = input.Split(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+                // A bare mask such as "*.docx" has no directory part and means the current directory.
+                string directory = Path.GetDirectoryName(input);
+                var maybeInputDirectory = new DirectoryInfo(string.IsNullOrEmpty(directory) ? Directory.GetCurrentDirectory() : directory);
                 // A wildcard in a directory segment is rejected as syntax, not as a missing path.
                 if (HasWildcard(maybeInputDirectory.FullName))
                 {
