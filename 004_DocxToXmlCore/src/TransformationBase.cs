@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Threading;
 using DocxToXml.Core.Abstractions;
 using DocxToXml.Core.Validations;
 
@@ -11,10 +12,10 @@ namespace DocxToXml.Core
     public abstract class TransformationBase : ITransformation
     {
         /// <summary>
-        /// One stopwatch per instance, so a single instance shared across parallel units measures
-        /// overlapping calls together.
+        /// One stopwatch per instance and thread, so a single instance shared across parallel units
+        /// measures each call on its own.
         /// </summary>
-        private readonly Stopwatch stopwatch = new Stopwatch();
+        private readonly ThreadLocal<Stopwatch> stopwatch = new ThreadLocal<Stopwatch>(() => new Stopwatch());
 
         public abstract ITransformationResult Transform(IDataUnit unit);
 
@@ -28,7 +29,7 @@ namespace DocxToXml.Core
         /// </summary>
         protected void Start()
         {
-            stopwatch.Start();
+            stopwatch.Value.Restart();
         }
 
         /// <summary>
@@ -36,11 +37,10 @@ namespace DocxToXml.Core
         /// </summary>
         protected TimeSpan Stop()
         {
-            // Elapsed keeps growing across Start and Stop pairs because the stopwatch is never
-            // reset.
-            stopwatch.Stop();
+            // Start restarts the stopwatch, so Elapsed holds this call alone.
+            stopwatch.Value.Stop();
 
-            return stopwatch.Elapsed;
+            return stopwatch.Value.Elapsed;
         }
     }
 }

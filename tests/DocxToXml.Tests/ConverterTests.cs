@@ -46,6 +46,31 @@ namespace DocxToXml.Tests
             Assert.Equal(TimeSpan.FromMilliseconds(4), result.Duration);
         }
 
+        /// <summary>
+        /// Times a call that waits for the given time.
+        /// </summary>
+        private sealed class WaitStep : TransformationBase
+        {
+            public int Milliseconds { get; set; }
+
+            public override ITransformationResult Transform(IDataUnit unit)
+            {
+                Start();
+                System.Threading.Thread.Sleep(Milliseconds);
+                return new TransformationResult(unit, Stop(), true, string.Empty);
+            }
+        }
+
+        [Fact]
+        public void EachCallOfAStepIsTimedOnItsOwn()
+        {
+            var step = new WaitStep { Milliseconds = 200 };
+            step.Transform(Unit("u", "x"));
+            step.Milliseconds = 0;
+
+            Assert.True(step.Transform(Unit("u", "x")).Duration < TimeSpan.FromMilliseconds(200));
+        }
+
         [Fact]
         public async Task FirstFailingStepStopsTheChain()
         {
