@@ -27,7 +27,7 @@ namespace DocxToXml.Console
     public abstract class ApplicationBase
     {
         protected ApplicationParameters applicationParameters;
-        protected CancellationTokenSource? _cts;
+        protected CancellationTokenSource _cts;
         protected AsyncQueue<QueueItem> TaskQueue;
         protected AsyncQueue<QueueItem> WorkQueue;
         protected Task ProcessTaskQueueTask;
@@ -37,7 +37,7 @@ namespace DocxToXml.Console
         (
             ApplicationParameters applicationParameters,
             CancellationTokenSource cts,
-            ApplicationBase? mainApplication = null
+            ApplicationBase mainApplication = null
         )
         {
             this.applicationParameters =
@@ -263,7 +263,7 @@ namespace DocxToXml.Console
         public async Task RunDocxToXmlAsync(FileInfo fileInfo)
         {
             IDocxToXmlSettings settings = new DocxToXmlSettings() { Parallel = !applicationParameters.NoParallel };
-            IDocxToXml docxToXml = new DocxToXml.Core.DocxToXmlConverter(settings);
+            IDocxToXml docxToXml = new DocxToXmlConverter(settings);
 
             // Reading the file starts before the transformations are built so the two overlap.
             Task<IDataUnit> dataUnitTask = LoadFileToConvertAsync(fileInfo);
@@ -277,7 +277,7 @@ namespace DocxToXml.Console
             }
 
             IDataUnit dataUnit = await dataUnitTask;
-            IEnumerable<ITransformationResult>? transformationResult = null;
+            IEnumerable<ITransformationResult> transformationResult = null;
             try
             {
                 transformationResult = await

@@ -12,9 +12,9 @@ namespace DocxToXml.Console
         public ITransformationParameter TransformationsParameter { get; }
         public IXsltParameter XsltParameter { get; }
         /// <summary>
-        /// The option is exposed under its short name as it stands.
+        /// Receives the -r option value.
         /// </summary>
-        public bool R { get; }
+        public bool Recursive { get; }
         /// <summary>
         /// Receives the -n option value.
         /// </summary>
@@ -41,7 +41,7 @@ namespace DocxToXml.Console
             IOutputParameter outputParam,
             ITransformationParameter transformationsParameter,
             IXsltParameter xsltParam,
-            bool r,
+            bool recursive,
             bool noClobber,
             bool noPreserve,
             bool skipFootnotes,
@@ -57,7 +57,7 @@ namespace DocxToXml.Console
             OutputParameter = outputParam;
             TransformationsParameter = transformationsParameter;
             XsltParameter = xsltParam;
-            R = r;
+            Recursive = recursive;
             NoClobber = noClobber;
             NoPreserve = noPreserve;
             SkipFootnotes = skipFootnotes;

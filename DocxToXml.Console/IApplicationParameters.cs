@@ -11,7 +11,7 @@ namespace DocxToXml.Console
         IOutputParameter OutputParameter { get; }
         ITransformationParameter TransformationsParameter { get; }
         IXsltParameter XsltParameter { get; }
-        bool R { get; }
+        bool Recursive { get; }
         bool NoClobber { get; }
         bool NoPreserve { get; }
         bool SkipFootnotes { get; }

@@ -50,7 +50,7 @@ namespace DocxToXml.Console
             IXsltParameter xsltParameter = new XsltParam(xslt);
 
 
-            ApplicationParameters? applicationParameters = new ApplicationParameters
+            ApplicationParameters applicationParameters = new ApplicationParameters
             (
                 inputParameter,
                 outputParameter,
@@ -68,7 +68,7 @@ namespace DocxToXml.Console
                 watch
             );
 
-            CancellationTokenSource? cts = new CancellationTokenSource();
+            CancellationTokenSource cts = new CancellationTokenSource();
             
             // Invalid parameters take priority over watch mode, so a bad path only prints messages
             // and never starts the queue.

@@ -5,7 +5,7 @@ namespace DocxToXml.Console
 {
     public class QueueItem
     {
-        private FileInfo? _fileInfo;
+        private FileInfo _fileInfo;
 
         public string FullPath { get; private set; }
         public int RetriesLeft { get; private set; }

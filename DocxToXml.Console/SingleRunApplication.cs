@@ -28,7 +28,7 @@ namespace DocxToXml.Console
                 Parallel = !applicationParameters.NoParallel
             };
 
-            IDocxToXml docxToXml = new DocxToXml.Core.DocxToXmlConverter(docxToXmlSettings);
+            IDocxToXml docxToXml = new DocxToXmlConverter(docxToXmlSettings);
             IList<FileInfo> filesToTransform = LoadFilesToTransform(applicationParameters);
 
             // The file loading starts here and is awaited only after the transformation check, so
@@ -69,7 +69,7 @@ namespace DocxToXml.Console
                     break;
                 case InputType.Directory:
                     string[] docxFiles = Directory.GetFiles(inputParameter.Input.FullName, "*.docx",
-                                                            applicationParameters.R ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly);
+                                                            applicationParameters.Recursive ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly);
                     foreach (FileInfo fileToTransform in AddOnlyFullDocxFiles(docxFiles))
                     {
                         filesToTransform.Add(fileToTransform);
@@ -79,7 +79,7 @@ namespace DocxToXml.Console
                     // The mask replaces the "*.docx" pattern here, so whatever the mask matches is
                     // picked up, subject only to the temp-file filter.
                     string[] filteredDocxFiles = Directory.GetFiles(inputParameter.Input.FullName, inputParameter.Mask,
-                                                                    applicationParameters.R ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly);
+                                                                    applicationParameters.Recursive ? SearchOption.AllDirectories : SearchOption.TopDirectoryOnly);
                     foreach (FileInfo filteredFullDocxFile in AddOnlyFullDocxFiles(filteredDocxFiles))
                     {
                         filesToTransform.Add(filteredFullDocxFile);

@@ -37,7 +37,7 @@ namespace DocxToXml.Console
                           EnableRaisingEvents = false,
                           Path = applicationParameters.InputParameter.Input.FullName,
                           Filter = applicationParameters.InputParameter.Mask,
-                          IncludeSubdirectories = applicationParameters.R,
+                          IncludeSubdirectories = applicationParameters.Recursive,
                           InternalBufferSize = MaxInternalBufferSize,
                           NotifyFilter = NotifyFilters.LastWrite | NotifyFilters.FileName | NotifyFilters.DirectoryName
                       };
