@@ -61,28 +61,27 @@ namespace DocxToXml.Core.Docx.TransformationRules.Xml.RulesImplementation
         {
             var results = new List<IValidationResult>();
 
-            // Each member is cast to IValidatableObject, so a rule object that does not implement
-            // it throws InvalidCastException here. ImageRules is not validated.
-            results.AddRange(((IValidatableObject)this.RootRules).Validate());
-            results.AddRange(((IValidatableObject)this.TableRules).Validate());
-            results.AddRange(((IValidatableObject)this.CommentRules).Validate());
-            results.AddRange(((IValidatableObject)this.FootnoteRules).Validate());
+            // ImageRules is not validated.
+            results.AddRange(this.RootRules.Validate());
+            results.AddRange(this.TableRules.Validate());
+            results.AddRange(this.CommentRules.Validate());
+            results.AddRange(this.FootnoteRules.Validate());
 
             // Only dictionary values are validated. The keys are never checked, and empty
             // collections add no results.
             foreach (var paragraphRule in this.ParagraphRules.Values)
             {
-                results.AddRange(((IValidatableObject)paragraphRule).Validate());
+                results.AddRange(paragraphRule.Validate());
             }
 
             foreach (var textRunRule in this.TextRunRules.Values)
             {
-                results.AddRange(((IValidatableObject)textRunRule).Validate());
+                results.AddRange(textRunRule.Validate());
             }
 
             foreach (var replacement in this.Replacements)
             {
-                results.AddRange(((IValidatableObject)replacement).Validate());
+                results.AddRange(replacement.Validate());
             }
 
             return results;

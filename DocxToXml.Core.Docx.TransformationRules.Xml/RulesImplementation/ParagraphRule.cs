@@ -59,17 +59,17 @@ namespace DocxToXml.Core.Docx.TransformationRules.Xml.RulesImplementation
 
             foreach (var attribute in this.Attributes)
             {
-                results.AddRange(((IValidatableObject)attribute).Validate());
+                results.AddRange(attribute.Validate());
             }
 
             foreach (var replacement in this.Replacements)
             {
-                results.AddRange(((IValidatableObject)replacement).Validate());
+                results.AddRange(replacement.Validate());
             }
 
             foreach (var merge in this.Merges)
             {
-                results.AddRange(((IValidatableObject)merge).Validate());
+                results.AddRange(merge.Validate());
             }
 
             // The name and namespace checks run after the nested attribute, replacement and merge

@@ -36,7 +36,7 @@ namespace DocxToXml.Core.Docx.TransformationRules.Xml.RulesImplementation
 
             foreach (var attribute in this.Attributes)
             {
-                results.AddRange(((IValidatableObject)attribute).Validate());
+                results.AddRange(attribute.Validate());
             }
 
             try
