@@ -19,58 +19,58 @@ namespace DocxToXml.Core.Docx.Extensions
         {
             // All names below except imagedata use the WordprocessingML main namespace. imagedata
             // uses the VML namespace.
-            DocumentFragmentStrategy(docxTransformation, "http://schemas.openxmlformats.org/wordprocessingml/2006/main",
-                "urn:schemas-microsoft-com:vml", WordprocessingMLParts.MainDocument);
-            DocumentFragmentStrategy(docxTransformation, "http://schemas.openxmlformats.org/wordprocessingml/2006/main",
-                "urn:schemas-microsoft-com:vml", WordprocessingMLParts.Footnotes);
-            DocumentFragmentStrategy(docxTransformation, "http://schemas.openxmlformats.org/wordprocessingml/2006/main",
-                "urn:schemas-microsoft-com:vml", WordprocessingMLParts.Comments);
+            DocumentFragmentStrategy(docxTransformation, OoxmlNamespaces.W,
+                OoxmlNamespaces.V, WordprocessingMLParts.MainDocument);
+            DocumentFragmentStrategy(docxTransformation, OoxmlNamespaces.W,
+                OoxmlNamespaces.V, WordprocessingMLParts.Footnotes);
+            DocumentFragmentStrategy(docxTransformation, OoxmlNamespaces.W,
+                OoxmlNamespaces.V, WordprocessingMLParts.Comments);
 
             // endnoteReference and footnoteReference map to the same strategy type, but each
             // registration gets its own instance.
             docxTransformation
-                .AddElementStrategy("endnoteReference", "http://schemas.openxmlformats.org/wordprocessingml/2006/main",
-                    new Strategies.ElementStrategies.FootnoteReferenceElementStrategy(), WordprocessingMLParts.MainDocument)
-                .AddElementStrategy("footnoteReference", "http://schemas.openxmlformats.org/wordprocessingml/2006/main",
-                    new Strategies.ElementStrategies.FootnoteReferenceElementStrategy(), WordprocessingMLParts.MainDocument)
-                .AddElementStrategy("commentRangeStart", "http://schemas.openxmlformats.org/wordprocessingml/2006/main",
+                .AddElementStrategy("endnoteReference", OoxmlNamespaces.W,
+                    new FootnoteReferenceElementStrategy(), WordprocessingMLParts.MainDocument)
+                .AddElementStrategy("footnoteReference", OoxmlNamespaces.W,
+                    new FootnoteReferenceElementStrategy(), WordprocessingMLParts.MainDocument)
+                .AddElementStrategy("commentRangeStart", OoxmlNamespaces.W,
                     new CommentRangeStartElementStrategy(), WordprocessingMLParts.MainDocument)
-                .AddElementStrategy("commentRangeEnd", "http://schemas.openxmlformats.org/wordprocessingml/2006/main",
+                .AddElementStrategy("commentRangeEnd", OoxmlNamespaces.W,
                     new CommentRangeEndElementStrategy(), WordprocessingMLParts.MainDocument)
-                .AddElementStrategy("commentReference", "http://schemas.openxmlformats.org/wordprocessingml/2006/main",
+                .AddElementStrategy("commentReference", OoxmlNamespaces.W,
                     new CommentReferenceElementStrategy(), WordprocessingMLParts.MainDocument);
 
             // Style-related elements are registered only for the style definitions part. rPr in
             // other parts gets no strategy from this method.
             docxTransformation
-                .AddElementStrategy("style", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", new StylesStyleElementStrategy(),
+                .AddElementStrategy("style", OoxmlNamespaces.W, new StylesStyleElementStrategy(),
                     WordprocessingMLParts.StyleDefinitions)
-                .AddElementStrategy("name", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", new StylesNameElementStrategy(),
+                .AddElementStrategy("name", OoxmlNamespaces.W, new StylesNameElementStrategy(),
                     WordprocessingMLParts.StyleDefinitions)
-                .AddElementStrategy("rPrDefault", "http://schemas.openxmlformats.org/wordprocessingml/2006/main",
+                .AddElementStrategy("rPrDefault", OoxmlNamespaces.W,
                     new StylesRunPropertiesDefaultElementStrategy(), WordprocessingMLParts.StyleDefinitions)
-                .AddElementStrategy("rPr", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", new StylesRunPropertiesElementStrategy(),
+                .AddElementStrategy("rPr", OoxmlNamespaces.W, new StylesRunPropertiesElementStrategy(),
                     WordprocessingMLParts.StyleDefinitions)
-                .AddElementStrategy("lang", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", new StylesLanguageElementStrategy(),
+                .AddElementStrategy("lang", OoxmlNamespaces.W, new StylesLanguageElementStrategy(),
                     WordprocessingMLParts.StyleDefinitions)
-                .AddElementStrategy("noProof", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", new StylesNoProofElementStrategy(),
+                .AddElementStrategy("noProof", OoxmlNamespaces.W, new StylesNoProofElementStrategy(),
                     WordprocessingMLParts.StyleDefinitions)
-                .AddElementStrategy("basedOn", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", new StylesBasedOnElementStrategy(),
+                .AddElementStrategy("basedOn", OoxmlNamespaces.W, new StylesBasedOnElementStrategy(),
                     WordprocessingMLParts.StyleDefinitions);
 
 
             // Footnote bodies can hold their own reference elements, so the reference strategies
             // are registered for the footnotes part as well.
             docxTransformation
-                .AddElementStrategy("footnote", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", new FootnoteElementStrategy(), WordprocessingMLParts.Footnotes)
-                .AddElementStrategy("footnoteRef", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", new FootnoteReferenceMarkElementStrategy(), WordprocessingMLParts.Footnotes)
-                .AddElementStrategy("footnoteReference", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", new Strategies.ElementStrategies.FootnoteReferenceElementStrategy(), WordprocessingMLParts.Footnotes)
-                .AddElementStrategy("endnoteReference", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", new Strategies.ElementStrategies.FootnoteReferenceElementStrategy(), WordprocessingMLParts.Footnotes);
+                .AddElementStrategy("footnote", OoxmlNamespaces.W, new FootnoteElementStrategy(), WordprocessingMLParts.Footnotes)
+                .AddElementStrategy("footnoteRef", OoxmlNamespaces.W, new FootnoteReferenceMarkElementStrategy(), WordprocessingMLParts.Footnotes)
+                .AddElementStrategy("footnoteReference", OoxmlNamespaces.W, new FootnoteReferenceElementStrategy(), WordprocessingMLParts.Footnotes)
+                .AddElementStrategy("endnoteReference", OoxmlNamespaces.W, new FootnoteReferenceElementStrategy(), WordprocessingMLParts.Footnotes);
 
             // Only the comment element itself gets a comments-specific strategy. Its content uses
             // the shared body set.
             docxTransformation
-                .AddElementStrategy("comment", "http://schemas.openxmlformats.org/wordprocessingml/2006/main", new CommentElementStrategy(),
+                .AddElementStrategy("comment", OoxmlNamespaces.W, new CommentElementStrategy(),
                     WordprocessingMLParts.Comments);
         }
 

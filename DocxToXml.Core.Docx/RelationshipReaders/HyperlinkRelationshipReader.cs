@@ -29,7 +29,7 @@ namespace DocxToXml.Core.Docx.RelationshipReaders
             // ignored.
             var relationships = doc
                 .Descendants(relNs + "Relationship")
-                .Where(r => r.Attribute("Type")?.Value == "http://schemas.openxmlformats.org/officeDocument/2006/relationships/hyperlink")
+                .Where(r => r.Attribute("Type")?.Value == HyperlinkRelationship.Type)
                 .Select(r =>
                 {
                     var id = r.Attribute("Id")?.Value;

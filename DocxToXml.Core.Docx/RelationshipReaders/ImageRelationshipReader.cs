@@ -27,7 +27,7 @@ namespace DocxToXml.Core.Docx.RelationshipReaders
 
             var relationships = doc
                 .Descendants(relNs + "Relationship")
-                .Where(r => r.Attribute("Type")?.Value == "http://schemas.openxmlformats.org/officeDocument/2006/relationships/image")
+                .Where(r => r.Attribute("Type")?.Value == ImageRelationship.Type)
                 .Select(r =>
                 {
                     var id = r.Attribute("Id")?.Value;

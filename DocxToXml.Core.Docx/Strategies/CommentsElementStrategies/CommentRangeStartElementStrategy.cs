@@ -22,7 +22,7 @@ namespace DocxToXml.Core.Docx.Strategies.CommentsElementStrategies
             }
 
             // Without an id no start marker is written.
-            var id = reader.GetAttribute("id", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+            var id = reader.GetAttribute("id", OoxmlNamespaces.W);
             if (id != null)
             {
                 var elem = new CommentRangeElement(rules.CommentRangeRule);

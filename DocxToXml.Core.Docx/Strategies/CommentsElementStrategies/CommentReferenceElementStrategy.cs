@@ -18,7 +18,7 @@ namespace DocxToXml.Core.Docx.Strategies.CommentsElementStrategies
                 return state;
             }
 
-            var id = reader.GetAttribute("id", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+            var id = reader.GetAttribute("id", OoxmlNamespaces.W);
             
             if (id != null)
             {

@@ -109,7 +109,7 @@ namespace DocxToXml.Core.Docx.Strategies.ElementStrategies
             // These prefixes exist only for the XPath queries below. They must match the prefixes
             // used in the attribute lookups, such as "r:id" and "r:embed".
             var xmlNamespaceManager = new XmlNamespaceManager(xmlDocument.NameTable);
-            xmlNamespaceManager.AddNamespace("w", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+            xmlNamespaceManager.AddNamespace("w", OoxmlNamespaces.W);
             xmlNamespaceManager.AddNamespace("a", "http://schemas.openxmlformats.org/drawingml/2006/main");
             xmlNamespaceManager.AddNamespace("a14", "http://schemas.microsoft.com/office/drawing/2010/main");
             xmlNamespaceManager.AddNamespace("wp", "http://schemas.openxmlformats.org/drawingml/2006/wordprocessingDrawing");
@@ -117,7 +117,7 @@ namespace DocxToXml.Core.Docx.Strategies.ElementStrategies
             xmlNamespaceManager.AddNamespace("pic", "http://schemas.openxmlformats.org/drawingml/2006/picture");
             xmlNamespaceManager.AddNamespace("pr", "http://schemas.openxmlformats.org/package/2006/relationships");
             xmlNamespaceManager.AddNamespace("r", "http://schemas.openxmlformats.org/officeDocument/2006/relationships");
-            xmlNamespaceManager.AddNamespace("v", "urn:schemas-microsoft-com:vml");
+            xmlNamespaceManager.AddNamespace("v", OoxmlNamespaces.V);
 
             string imageId = null;
 

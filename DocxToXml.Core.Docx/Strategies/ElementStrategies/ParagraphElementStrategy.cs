@@ -114,7 +114,7 @@ namespace DocxToXml.Core.Docx.Strategies.ElementStrategies
                 case SkipRule.Process:
                     // A local name of "*" takes the style name. For example, a paragraph styled
                     // "Heading1" becomes element Heading1.
-                    var localName = paragraphRule.LocalName == "*" ? paragraphElement.Style.UiName : paragraphRule.LocalName;
+                    var localName = paragraphRule.LocalName == Asterisk ? paragraphElement.Style.UiName : paragraphRule.LocalName;
                     paragraphElement.UpdateName(paragraphRule.Prefix, localName, paragraphRule.Namespace);
                     paragraphElement.WithoutTag = paragraphRule.WithoutTag;
                     paragraphElement.Merges = paragraphRule.Merges;

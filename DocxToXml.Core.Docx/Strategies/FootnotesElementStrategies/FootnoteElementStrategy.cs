@@ -33,8 +33,8 @@ namespace DocxToXml.Core.Docx.Strategies.FootnotesElementStrategies
                 return state;
             }
 
-            var footnoteId = reader.GetAttribute("id", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-            var footnoteType = reader.GetAttribute("type", "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+            var footnoteId = reader.GetAttribute("id", OoxmlNamespaces.W);
+            var footnoteType = reader.GetAttribute("type", OoxmlNamespaces.W);
             // ReadInnerXml consumes the subtree and leaves the reader past it, so SkipRead must be
             // set to stop a second advance.
             var footnoteInnerXml = reader.ReadInnerXml();

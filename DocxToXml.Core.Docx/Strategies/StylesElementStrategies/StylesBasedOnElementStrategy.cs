@@ -27,7 +27,7 @@ namespace DocxToXml.Core.Docx.Strategies.StylesElementStrategies
         {
             // Read from the WordprocessingML main namespace. An absent attribute gives null, which
             // is stored as BasedOnStyleId.
-            string val = xmlReader.GetAttribute(ValAttributeName, "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+            string val = xmlReader.GetAttribute(ValAttributeName, OoxmlNamespaces.W);
             state.CurrentStyle = new Style(state.CurrentStyle) { BasedOnStyleId = val };
 
             return state;

@@ -25,7 +25,7 @@ namespace DocxToXml.Core.Docx.Strategies.StylesElementStrategies
         {
             // The attribute must carry the WordprocessingML main namespace. If it is missing,
             // Language becomes null on the new CurrentStyle.
-            string val = xmlReader.GetAttribute(ValAttributeName, "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+            string val = xmlReader.GetAttribute(ValAttributeName, OoxmlNamespaces.W);
             state.CurrentStyle = new Style(state.CurrentStyle) { Language = val };
 
             return state;

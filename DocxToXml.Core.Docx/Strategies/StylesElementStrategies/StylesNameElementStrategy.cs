@@ -31,7 +31,7 @@ namespace DocxToXml.Core.Docx.Strategies.StylesElementStrategies
             var prevodnik = GetPrevodnikStylu();
             // A missing attribute gives a null name, and ContainsKey then throws
             // ArgumentNullException.
-            var name = xmlReader.GetAttribute(ValAttributeName, "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+            var name = xmlReader.GetAttribute(ValAttributeName, OoxmlNamespaces.W);
             var style = new Style(state.CurrentStyle);
             // Known built-in names get a translated display name; any other name is used unchanged
             // for both fields.

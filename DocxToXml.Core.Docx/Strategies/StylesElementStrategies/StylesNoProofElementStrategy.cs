@@ -24,7 +24,7 @@ namespace DocxToXml.Core.Docx.Strategies.StylesElementStrategies
 
         private IDocxTransformationState ProcessElementNode(XmlReader xmlReader, IDocxTransformationState state)
         {
-            var value = xmlReader.GetAttribute(ValAttributeName, "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+            var value = xmlReader.GetAttribute(ValAttributeName, OoxmlNamespaces.W);
             // A missing val counts as false here, because nullIsFalse is passed as true.
             state.CurrentStyle = new Style(state.CurrentStyle) {NoProof = IsAttributeValueTrue(value, true)};
             return state;

@@ -58,22 +58,22 @@ namespace DocxToXml.Core.Docx.Strategies.StylesElementStrategies
                         break;
                     case "w:color":
                         // Throws NullReferenceException when val is missing.
-                        formatting.Color = node.Attributes["val", "http://schemas.openxmlformats.org/wordprocessingml/2006/main"].Value;
+                        formatting.Color = node.Attributes["val", OoxmlNamespaces.W].Value;
                         break;
                     case "w:caps":
                         formatting.Caps = JeAtributValTrue(true, node);
                         break;
                     case "w:rFonts":
                         // Fonts given only for other scripts leave FontName as it was.
-                        if (node.Attributes["hAnsi", "http://schemas.openxmlformats.org/wordprocessingml/2006/main"] == null)
+                        if (node.Attributes["hAnsi", OoxmlNamespaces.W] == null)
                         {
                             continue;
                         }
-                        formatting.FontName = node.Attributes["hAnsi", "http://schemas.openxmlformats.org/wordprocessingml/2006/main"].Value;
+                        formatting.FontName = node.Attributes["hAnsi", OoxmlNamespaces.W].Value;
                         break;
                     case "w:sz":
                         // Throws when val is missing or not an integer.
-                        formatting.FontSize = int.Parse(node.Attributes["val", "http://schemas.openxmlformats.org/wordprocessingml/2006/main"].Value);
+                        formatting.FontSize = int.Parse(node.Attributes["val", OoxmlNamespaces.W].Value);
                         break;
                     case "w:i":
                         formatting.Italic = JeAtributValTrue(true, node);
@@ -94,7 +94,7 @@ namespace DocxToXml.Core.Docx.Strategies.StylesElementStrategies
                         formatting.Underline = GetAtributeValue(node, "val");
                         break;
                     case "w:verticalAlign":
-                        formatting.VerticalAlign = node.Attributes["val", "http://schemas.openxmlformats.org/wordprocessingml/2006/main"].Value;
+                        formatting.VerticalAlign = node.Attributes["val", OoxmlNamespaces.W].Value;
                         break;
                 }
             }

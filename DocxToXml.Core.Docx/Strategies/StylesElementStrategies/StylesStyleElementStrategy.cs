@@ -34,10 +34,10 @@ namespace DocxToXml.Core.Docx.Strategies.StylesElementStrategies
 
         private IDocxTransformationState ProcessElementNode(XmlReader xmlReader, IDocxTransformationState state)
         {
-            var styleType = xmlReader.GetAttribute(TypeAttributeName, "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-            var styleId = xmlReader.GetAttribute(StyleIdAttributeName, "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-            var customStyle = xmlReader.GetAttribute(CustomStyleAttributeName, "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
-            var defaultStyle = xmlReader.GetAttribute(DefaultAttributeName, "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+            var styleType = xmlReader.GetAttribute(TypeAttributeName, OoxmlNamespaces.W);
+            var styleId = xmlReader.GetAttribute(StyleIdAttributeName, OoxmlNamespaces.W);
+            var customStyle = xmlReader.GetAttribute(CustomStyleAttributeName, OoxmlNamespaces.W);
+            var defaultStyle = xmlReader.GetAttribute(DefaultAttributeName, OoxmlNamespaces.W);
 
             // Starts from a fresh Style, so nothing carries over from the previous style
             // definition.
