@@ -10,8 +10,10 @@ using DocxToXml.Core.Abstractions;
 using DocxToXml.Core.Docx.Entities;
 using DocxToXml.Core.Docx.Entities.NullObjects;
 using DocxToXml.Core.Docx.PartExtractors;
+using DocxToXml.Core.Docx.PartReaders;
 using DocxToXml.Core.Docx.RelationshipReaders;
 using DocxToXml.Core.Docx.Strategies.ElementStrategies;
+using DocxToXml.Core.Docx.TransformationRules.Abstractions;
 using DocxToXml.Core.NullObjects;
 using Serilog;
 
@@ -326,11 +328,11 @@ namespace DocxToXml.Core.Docx
             WordprocessingMLParts part = WordprocessingMLParts.Endnotes;
             // The null reader is the fallback when the part is unsupported. Because the
             // constructor always registers Endnotes, the supported branch is taken in every case.
-            DocxToXml.Core.Docx.PartReaders.IPartReader<IEndnote> partReader = new DocxToXml.Core.Docx.PartReaders.NullPartReader<IEndnote>();
+            IPartReader<IEndnote> partReader = new NullPartReader<IEndnote>();
 
             if (SupportedPackageParts.Contains(part))
             {
-                partReader = new DocxToXml.Core.Docx.PartReaders.EndnotesPartReader();
+                partReader = new EndnotesPartReader();
             }
 
             // ToDictionary throws on a duplicate Id, which makes the whole transformation fail.
@@ -341,11 +343,11 @@ namespace DocxToXml.Core.Docx
         private IDictionary<string, IComment> ReadComments(IDictionary<WordprocessingMLParts, IDataUnit> packageParts, IDocxTransformationSettings settings)
         {
             WordprocessingMLParts part = WordprocessingMLParts.Comments;
-            DocxToXml.Core.Docx.PartReaders.IPartReader<IComment> partReader = new DocxToXml.Core.Docx.PartReaders.NullPartReader<IComment>();
+            IPartReader<IComment> partReader = new NullPartReader<IComment>();
 
             if (SupportedPackageParts.Contains(part))
             {
-                partReader = new DocxToXml.Core.Docx.PartReaders.CommentsPartReader();
+                partReader = new CommentsPartReader();
             }
 
             return partReader.ReadPartStream(packageParts[part], settings, _nodeStrategyManager).ToDictionary(k => k.Id);
@@ -354,11 +356,11 @@ namespace DocxToXml.Core.Docx
         private IDictionary<string, IStyle> ReadStyles(IDictionary<WordprocessingMLParts, IDataUnit> packageParts, IDocxTransformationSettings settings)
         {
             WordprocessingMLParts part = WordprocessingMLParts.StyleDefinitions;
-            DocxToXml.Core.Docx.PartReaders.IPartReader<IStyle> partReader = new DocxToXml.Core.Docx.PartReaders.NullPartReader<IStyle>();
+            IPartReader<IStyle> partReader = new NullPartReader<IStyle>();
 
             if (SupportedPackageParts.Contains(part))
             {
-                partReader = new DocxToXml.Core.Docx.PartReaders.StylesPartReader();
+                partReader = new StylesPartReader();
             }
 
             return partReader.ReadPartStream(packageParts[part], settings, _nodeStrategyManager).ToDictionary(k => k.Id);
@@ -367,11 +369,11 @@ namespace DocxToXml.Core.Docx
         private IDictionary<string, IFootnote> ReadFootnotes(IDictionary<WordprocessingMLParts, IDataUnit> packageParts, IDocxTransformationSettings settings)
         {
             WordprocessingMLParts part = WordprocessingMLParts.Footnotes;
-            DocxToXml.Core.Docx.PartReaders.IPartReader<IFootnote> partReader = new DocxToXml.Core.Docx.PartReaders.NullPartReader<IFootnote>();
+            IPartReader<IFootnote> partReader = new NullPartReader<IFootnote>();
 
             if (SupportedPackageParts.Contains(part))
             {
-                partReader = new DocxToXml.Core.Docx.PartReaders.FootnotesPartReader();
+                partReader = new FootnotesPartReader();
             }
 
             return partReader.ReadPartStream(packageParts[part], settings, _nodeStrategyManager).ToDictionary(k => k.Id);
@@ -387,7 +389,7 @@ namespace DocxToXml.Core.Docx
 
             // When comments are skipped, a null extractor still registers the part, so
             // packageParts[Comments] exists and ReadComments gets a unit either way.
-            if (settings.TransformationRules.CommentRules.Skip != Core.Docx.TransformationRules.Abstractions.SkipRule.Skipped)
+            if (settings.TransformationRules.CommentRules.Skip != SkipRule.Skipped)
             {
                 packagePartExtractors.Add(WordprocessingMLParts.Comments, new CommentsPartExtractor());
             }
@@ -398,7 +400,7 @@ namespace DocxToXml.Core.Docx
 
             // Footnotes and endnotes share a single skip rule, so the two are always extracted or
             // skipped together.
-            if (settings.TransformationRules.FootnoteRules.Skip != Core.Docx.TransformationRules.Abstractions.SkipRule.Skipped)
+            if (settings.TransformationRules.FootnoteRules.Skip != SkipRule.Skipped)
             {
                 packagePartExtractors.Add(WordprocessingMLParts.Footnotes, new FootnotesPartExtractor());
                 packagePartExtractors.Add(WordprocessingMLParts.Endnotes, new EndnotesPartExtractor());

@@ -70,19 +70,19 @@ namespace DocxToXml.Core.Docx
             // A skip flag only replaces a rule set that is not already skipped, and a false flag
             // never un-skips rules that arrived already skipped. The effective skip state is
             // therefore the rule's Skip OR the flag.
-            if (comment.Skip != Core.Docx.TransformationRules.Abstractions.SkipRule.Skipped && SkipComments)
+            if (comment.Skip != SkipRule.Skipped && SkipComments)
             {
                 modificationNeeded = true;
                 comment = CommentRules.Skipping;
             }
 
-            if (footnote.Skip != Core.Docx.TransformationRules.Abstractions.SkipRule.Skipped && SkipFootnotesEndnotes)
+            if (footnote.Skip != SkipRule.Skipped && SkipFootnotesEndnotes)
             {
                 footnote = FootnoteRules.Skipping;
                 modificationNeeded = true;
             }
 
-            if (image.Skip != Core.Docx.TransformationRules.Abstractions.SkipRule.Skipped && SkipImages)
+            if (image.Skip != SkipRule.Skipped && SkipImages)
             {
                 image = ImageRules.Skipping;
                 modificationNeeded = true;

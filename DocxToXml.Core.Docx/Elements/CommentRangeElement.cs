@@ -77,8 +77,8 @@ namespace DocxToXml.Core.Docx.Elements
         {
             // Only the immediately preceding sibling is checked. Any other element type, or a
             // different id, means the range is not empty.
-            var nextSibling = PreviousSibling as CommentRangeElement;
-            return nextSibling != null && IdAttributeValue(this) == IdAttributeValue(nextSibling);
+            var previousSibling = PreviousSibling as CommentRangeElement;
+            return previousSibling != null && IdAttributeValue(this) == IdAttributeValue(previousSibling);
         }
     }
 }

@@ -27,7 +27,7 @@ namespace DocxToXml.Core.Docx.Elements
 
         public IList<XmlAttribute> Attributes { get; } = new List<XmlAttribute>();
 
-        public string LocalName { get; private set; } = "element";
+        public string LocalName { get; private set; } = DefaultLocalName;
 
         public string Prefix { get; private set; } = string.Empty;
 
@@ -47,8 +47,7 @@ namespace DocxToXml.Core.Docx.Elements
         {
             Prefix = prefix ?? throw new ArgumentNullException(nameof(prefix), "Elements namespace prefix cannot be null, but can be empty string.");
             Namespace = ns ?? throw new ArgumentNullException(nameof(ns), "Elements namespace cannot be null, but can be empty string.");
-            var safe = localName ?? throw new ArgumentNullException(nameof(localName), "Every non-terminal element must have local name.");
-            LocalName = EncodeTagName(safe);
+            LocalName = EncodeTagName(localName ?? throw new ArgumentNullException(nameof(localName), "Every non-terminal element must have local name."));
         }
 
         public void ToClosedState() => State = ElementState.Closed;
@@ -60,7 +59,7 @@ namespace DocxToXml.Core.Docx.Elements
         public void AddChildElement(IElement element)
         {
             if (element == null)
-                throw new ArgumentNullException(DefaultLocalName);
+                throw new ArgumentNullException(nameof(element));
             if (ReferenceEquals(element, this))
                 throw new InvalidOperationException("Cannot add self as child element.");
             if (Children.Contains(element))
@@ -79,7 +78,7 @@ namespace DocxToXml.Core.Docx.Elements
         public void RemoveChildElement(IElement element)
         {
             if (element == null)
-                throw new ArgumentNullException(DefaultLocalName);
+                throw new ArgumentNullException(nameof(element));
             if (Children.Contains(element) == false)
                 throw new InvalidOperationException("Cannot remove child element. The element does not have given child element.");
             if (element.PreviousSibling != null)

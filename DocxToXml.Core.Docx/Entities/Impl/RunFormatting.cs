@@ -31,7 +31,7 @@ namespace DocxToXml.Core.Docx.Entities.Impl
 
         public bool? SmallCaps { get; set; }
 
-        public bool? SingleStriketrhough { get; set; }
+        public bool? SingleStrikethrough { get; set; }
 
         public string Underline { get; set; }
 

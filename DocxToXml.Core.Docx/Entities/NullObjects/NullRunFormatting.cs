@@ -153,7 +153,7 @@ namespace DocxToXml.Core.Docx.Entities.NullObjects
             }
         }
 
-        public bool? SingleStriketrhough
+        public bool? SingleStrikethrough
         {
             get
             {

@@ -33,17 +33,17 @@ namespace DocxToXml.Core.Docx.Strategies.ElementStrategies
             {
                 return state;
             }
-            var refrenceMarkId = reader.GetAttribute(IdAttributeName, "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+            var referenceMarkId = reader.GetAttribute(IdAttributeName, OoxmlNamespaces.W);
             // A reference without an id is dropped entirely and is not recorded on the paragraph.
-            if (refrenceMarkId == null)
+            if (referenceMarkId == null)
             {
                 return state;
             }
 
             // The ?. operators make this a no-op when no paragraph encloses the reference.
-            state.CurrentElement.NearestAncestorIncludingSelf<ParagraphElement>()?.Footnotes?.Add(refrenceMarkId);
+            state.CurrentElement.NearestAncestorIncludingSelf<ParagraphElement>()?.Footnotes?.Add(referenceMarkId);
 
-            var customMarkFollows = reader.GetAttribute(CustomMarkFollowsAttributeName, "http://schemas.openxmlformats.org/wordprocessingml/2006/main");
+            var customMarkFollows = reader.GetAttribute(CustomMarkFollowsAttributeName, OoxmlNamespaces.W);
             var footnoteReferenceElement = new FootnoteReferenceElement(footnoteRules.FootnoteReferenceRule);
 
             // When a custom mark follows, the number is left blank because the following run
@@ -56,7 +56,7 @@ namespace DocxToXml.Core.Docx.Strategies.ElementStrategies
             {
                 // The footnote must already have been stored under this id, or using its Sequence
                 // fails.
-                var footnote = state.GetFootnoteById(refrenceMarkId);
+                var footnote = state.GetFootnoteById(referenceMarkId);
                 var text = footnote.Sequence.ToString(CultureInfo.InvariantCulture);
                 footnoteReferenceElement.AddChildElement(new TextElement(text.Trim(), preserveSpace));
             }

@@ -42,9 +42,7 @@ namespace DocxToXml.Core.Docx.Strategies.ElementStrategies
             {
                 Style = state.DefaultCharacterStyle
             };
-            var currentElement = element;
-
-            state.OpenElement(currentElement);
+            state.OpenElement(element);
 
             // A self-closing run gets no separate end tag from the reader, so its end-of-run
             // handling runs here.
@@ -64,7 +62,7 @@ namespace DocxToXml.Core.Docx.Strategies.ElementStrategies
             var textRunRule = FindTextRunRule(settings.TransformationRules, styleUiName);
 
             // A local name of "*" means the element takes the style's UI name as its name.
-            var localname = textRunRule.LocalName == "*" ? currentElement.Style.UiName : textRunRule.LocalName;
+            var localname = textRunRule.LocalName == Asterisk ? currentElement.Style.UiName : textRunRule.LocalName;
             currentElement.UpdateName(textRunRule.Prefix, localname, textRunRule.Namespace);
             
             switch (textRunRule.Skip)
@@ -121,7 +119,7 @@ namespace DocxToXml.Core.Docx.Strategies.ElementStrategies
             // A rule without its own merges falls back to the merges of the "*" rule.
             if (!currentElement.Merges.Any())
             {
-                var rule = FindTextRunRule(settings.TransformationRules, "*");
+                var rule = FindTextRunRule(settings.TransformationRules, Asterisk);
                 currentElement.Merges = rule.Merges;
             }
             currentElement.WithoutTag = textRunRule.WithoutTag;
